@@ -1,0 +1,17 @@
+using System;
+using System.Windows.Forms;
+
+namespace NineOthello
+{
+	//
+	// エントリポイント
+	//
+	static class Program
+	{
+		[STAThread]
+		static void Main()
+		{
+			Application.Run(new Form1());
+		}
+	}
+}

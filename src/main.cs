@@ -186,7 +186,7 @@ namespace NineOthello
 		//
 		private void DrawCurrentMasu(Graphics g)
 		{
-			if(!(currentHighlightMasuX<0) && currentHighlightMasuY<11 && currentHighlightMasuY>=0 && currentHighlightMasuY<11)
+			if(!(currentHighlightMasuX<0) && currentHighlightMasuX<11 && currentHighlightMasuY>=0 && currentHighlightMasuY<11)
 			{
 				g.FillRectangle(Brushes.Yellow,currentHighlightMasuX * masuWidth,currentHighlightMasuY * masuHeight,masuWidth,masuHeight);
 			}
@@ -237,9 +237,12 @@ namespace NineOthello
 		//
 		private void ToNextPlayer()
 		{
-			player = (player==9)?1:player+1;
-			if(!CheckPutable(player))
-				ToNextPlayer();
+			for(int i = 0; i < 9; i++)
+			{
+				player = (player==9)?1:player+1;
+				if(CheckPutable(player))
+					break;
+			}
 
 			DrawBoard();
 		}
@@ -248,6 +251,7 @@ namespace NineOthello
 		private void board_Click(object sender, System.EventArgs e)
 		{
 			if(!enableGame)return;
+			if(currentHighlightMasuX>=masuCountX || currentHighlightMasuY>=masuCountY)return;
 
 			if(CheckAndPut(currentHighlightMasuX,currentHighlightMasuY,player,true))
 			{
@@ -386,6 +390,7 @@ namespace NineOthello
 
 		private void button2_Click(object sender, System.EventArgs e)
 		{
+			if(!enableGame)return;
 			ToNextPlayer();
 		}
 

@@ -88,5 +88,29 @@ namespace NineOthello
 			Call("button2_Click",EventArgs.Empty);
 			Assert.Equal(3,Player);
 		}
+
+		[Fact]
+		public void ErrorPathsLeaveTheGameAsItIs()
+		{
+			// 開始前のパス
+			Call("button2_Click",EventArgs.Empty);
+			Assert.Null(Field("masu"));
+
+			// 盤の外へ動かしてクリック
+			Call("button1_Click",EventArgs.Empty);
+			Call("board_MouseMove",new MouseEventArgs(MouseButtons.None,0,225,225,0));
+			Call("board_MouseMove",new MouseEventArgs(MouseButtons.None,0,345,225,0));
+			int[,] before = (int[,])Masu.Clone();
+			Call("board_Click",EventArgs.Empty);
+			Assert.Equal(before,Masu);
+			Assert.Equal(1,Player);
+			Bitmap bmp = (Bitmap)((PictureBox)Field("board")).BackgroundImage;
+			Assert.NotEqual(Color.Yellow.ToArgb(),bmp.GetPixel(345,225).ToArgb());
+
+			// 誰も置けない
+			Array.Clear(Masu,0,Masu.Length);
+			Call("button2_Click",EventArgs.Empty);
+			Assert.Equal(1,Player);
+		}
 	}
 }

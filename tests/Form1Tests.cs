@@ -24,12 +24,25 @@ namespace NineOthello
 		}
 
 		//
+		// 盤の (x,y) ピクセルにポインタを動かす
+		//
+		private void MovePointer(int x,int y)
+		{
+			Call("board_MouseMove",new MouseEventArgs(MouseButtons.None,0,x,y,0));
+		}
+
+		//
 		// マス (x,y) にポインタを動かしてクリックする
 		//
 		private void ClickMasu(int x,int y)
 		{
-			Call("board_MouseMove",new MouseEventArgs(MouseButtons.None,0,x*30+15,y*30+15,0));
+			MovePointer(x*30+15,y*30+15);
 			Call("board_Click",EventArgs.Empty);
+		}
+
+		private int BoardPixel(int x,int y)
+		{
+			return ((Bitmap)((PictureBox)Field("board")).BackgroundImage).GetPixel(x,y).ToArgb();
 		}
 
 		private int[,] Masu { get { return (int[,])Field("masu"); } }
@@ -52,10 +65,8 @@ namespace NineOthello
 		public void PointerHighlightsTheCellYellow()
 		{
 			Call("button1_Click",EventArgs.Empty);
-			Call("board_MouseMove",new MouseEventArgs(MouseButtons.None,0,75,105,0));
-
-			Bitmap bmp = (Bitmap)((PictureBox)Field("board")).BackgroundImage;
-			Assert.Equal(Color.Yellow.ToArgb(),bmp.GetPixel(75,105).ToArgb());
+			MovePointer(75,105);
+			Assert.Equal(Color.Yellow.ToArgb(),BoardPixel(75,105));
 		}
 
 		[Fact]
@@ -98,14 +109,13 @@ namespace NineOthello
 
 			// 盤の外へ動かしてクリック
 			Call("button1_Click",EventArgs.Empty);
-			Call("board_MouseMove",new MouseEventArgs(MouseButtons.None,0,225,225,0));
-			Call("board_MouseMove",new MouseEventArgs(MouseButtons.None,0,345,225,0));
+			MovePointer(225,225);
+			MovePointer(345,225);
 			int[,] before = (int[,])Masu.Clone();
 			Call("board_Click",EventArgs.Empty);
 			Assert.Equal(before,Masu);
 			Assert.Equal(1,Player);
-			Bitmap bmp = (Bitmap)((PictureBox)Field("board")).BackgroundImage;
-			Assert.NotEqual(Color.Yellow.ToArgb(),bmp.GetPixel(345,225).ToArgb());
+			Assert.NotEqual(Color.Yellow.ToArgb(),BoardPixel(345,225));
 
 			// 誰も置けない
 			Array.Clear(Masu,0,Masu.Length);

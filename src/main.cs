@@ -178,6 +178,7 @@ namespace NineOthello
 					if(masu[x,y] > 0)g.DrawString(masu[x,y].ToString(),font,Brushes.Black,x*masuWidth,y*masuHeight);
 				}
 			}
+			font.Dispose();
 
 		}
 
@@ -223,7 +224,9 @@ namespace NineOthello
 				DrawMasu(g);
 
 			}
+			pen.Dispose();
 
+			if(board.BackgroundImage != null)board.BackgroundImage.Dispose();
 			board.BackgroundImage = bmp;
 			board.Invalidate();
 			board.Update();

@@ -65,8 +65,12 @@ namespace NineOthello
 		public void PointerHighlightsTheCellYellow()
 		{
 			Call("button1_Click",EventArgs.Empty);
+			Image before = ((PictureBox)Field("board")).BackgroundImage;
 			MovePointer(75,105);
 			Assert.Equal(Color.Yellow.ToArgb(),BoardPixel(75,105));
+
+			// 前の絵は捨てられている
+			Assert.Throws<ArgumentException>(() => before.Width);
 		}
 
 		[Fact]

@@ -187,7 +187,7 @@ namespace NineOthello
 		//
 		private void DrawCurrentMasu(Graphics g)
 		{
-			if(!(currentHighlightMasuX<0) && currentHighlightMasuX<11 && currentHighlightMasuY>=0 && currentHighlightMasuY<11)
+			if(currentHighlightMasuX>=0 && currentHighlightMasuX<masuCountX && currentHighlightMasuY>=0 && currentHighlightMasuY<masuCountY)
 			{
 				g.FillRectangle(Brushes.Yellow,currentHighlightMasuX * masuWidth,currentHighlightMasuY * masuHeight,masuWidth,masuHeight);
 			}
@@ -351,7 +351,7 @@ namespace NineOthello
 		private bool IsPutableVector(int x,int y,int vectorX,int vectorY,int player)
 		{
 
-			while(x+vectorX>=0 && x+vectorX<11 && y+vectorY>=0 && y+vectorY<11)
+			while(x+vectorX>=0 && x+vectorX<masuCountX && y+vectorY>=0 && y+vectorY<masuCountY)
 			{
 				x += vectorX;
 				y += vectorY;

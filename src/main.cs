@@ -275,7 +275,7 @@ namespace NineOthello
 			{
 				for(int y = 0; y < masuCountY; y++)
 				{
-					if(CheckAndPut(x,y,this.player,false))
+					if(CheckAndPut(x,y,player,false))
 					{
 						return true;
 					}
